@@ -18,7 +18,7 @@ public class Finish3 : MonoBehaviour
 			transform.localPosition = new Vector3(-11.5f, 0, 2);
 			transform.localScale = new Vector3(4, 3, 2);
 		} else {
-			transform.localPosition = new Vector3(-13f, 0, -2);
+			transform.localPosition = new Vector3(-13f, 0, 2);
 			transform.localScale = new Vector3(1, 3, 2);
 		}
 	}
