@@ -185,6 +185,11 @@ public static class Program
 		return f.ToString("0.###", CultureInfo.InvariantCulture);
 	}
 
+	static string Numbers (params float[] values)
+	{
+		return "(" + string.Join(", ", Array.ConvertAll(values, Number)) + ")";
+	}
+
 	/// <summary>
 	/// One line an object: its name and what it shows.
 	/// </summary>
@@ -193,13 +198,13 @@ public static class Program
 		StringBuilder line = new StringBuilder(o.name);
 		Transform transform = o.transform;
 		if (!transform.localPosition.Equals(Vector3.zero)) {
-			line.Append(" pos=" + transform.localPosition);
+			line.Append(" pos=" + Numbers(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z));
 		}
 		if (!transform.localRotation.Equals(Quaternion.identity)) {
-			line.Append(" rot=" + transform.localRotation);
+			line.Append(" rot=" + Numbers(transform.localRotation.x, transform.localRotation.y, transform.localRotation.z, transform.localRotation.w));
 		}
 		if (!transform.localScale.Equals(new Vector3(1, 1, 1))) {
-			line.Append(" scale=" + transform.localScale);
+			line.Append(" scale=" + Numbers(transform.localScale.x, transform.localScale.y, transform.localScale.z));
 		}
 		if (o.GetComponent<Text>() != null) {
 			line.Append(" \"" + o.GetComponent<Text>().text + "\"");
@@ -211,7 +216,7 @@ public static class Program
 		if (image != null) {
 			line.Append(" sprite=" + (image.sprite == null ? "none" : image.sprite.name));
 			if (!image.color.Equals(Color.white)) {
-				line.Append(" colour=(" + Number(image.color.r) + ", " + Number(image.color.g) + ", " + Number(image.color.b) + ")");
+				line.Append(" colour=" + Numbers(image.color.r, image.color.g, image.color.b));
 			}
 		}
 		if (o.GetComponent<Button>() != null && !o.GetComponent<Button>().enabled) {

@@ -152,8 +152,8 @@ namespace UnityEngine
 		public void LookAt (Transform target)
 		{
 			Vector3 d = target.position - position;
-			float yaw = Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg;
-			float pitch = -Mathf.Atan2(d.y, Mathf.Sqrt(d.x * d.x + d.z * d.z)) * Mathf.Rad2Deg;
+			float yaw = System.MathF.Atan2(d.x, d.z) * 180 / System.MathF.PI;
+			float pitch = -System.MathF.Atan2(d.y, System.MathF.Sqrt(d.x * d.x + d.z * d.z)) * 180 / System.MathF.PI;
 			localRotation = Quaternion.Euler(pitch, yaw, 0);
 		}
 

@@ -44,11 +44,6 @@ namespace UnityEngine
 				Mathf.SmoothDamp(current.y, target.y, ref currentVelocity.y, smoothTime),
 				Mathf.SmoothDamp(current.z, target.z, ref currentVelocity.z, smoothTime));
 		}
-
-		public override string ToString ()
-		{
-			return "(" + x.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + ", " + y.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + ", " + z.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + ")";
-		}
 	}
 
 	public struct Quaternion
@@ -66,9 +61,9 @@ namespace UnityEngine
 
 		public static Quaternion AngleAxis (float angle, Vector3 axis)
 		{
-			float half = angle * Mathf.Deg2Rad / 2;
-			float s = Mathf.Sin(half) / Mathf.Sqrt(axis.x * axis.x + axis.y * axis.y + axis.z * axis.z);
-			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, Mathf.Cos(half));
+			float half = angle * System.MathF.PI / 360;
+			float s = System.MathF.Sin(half) / System.MathF.Sqrt(axis.x * axis.x + axis.y * axis.y + axis.z * axis.z);
+			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, System.MathF.Cos(half));
 		}
 
 		/// <summary>
@@ -86,38 +81,10 @@ namespace UnityEngine
 				a.w * b.z + a.x * b.y - a.y * b.x + a.z * b.w,
 				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
 		}
-
-		public override string ToString ()
-		{
-			return "(" + x.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) + ", " + y.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) + ", " + z.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) + ", " + w.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture) + ")";
-		}
 	}
 
 	public static class Mathf
 	{
-		public const float Deg2Rad = (float)System.Math.PI / 180;
-		public const float Rad2Deg = 180 / (float)System.Math.PI;
-
-		public static float Sin (float f)
-		{
-			return (float)System.Math.Sin(f);
-		}
-
-		public static float Cos (float f)
-		{
-			return (float)System.Math.Cos(f);
-		}
-
-		public static float Sqrt (float f)
-		{
-			return (float)System.Math.Sqrt(f);
-		}
-
-		public static float Atan2 (float y, float x)
-		{
-			return (float)System.Math.Atan2(y, x);
-		}
-
 		/// <summary>
 		/// A critically damped spring toward target over this frame's Time.deltaTime, reaching it in
 		/// about smoothTime seconds.
