@@ -79,8 +79,9 @@ namespace UnityEngine
 		static Dictionary<string, int> Read ()
 		{
 			Dictionary<string, int> prefs = new Dictionary<string, int>();
-			if (File.Exists(FilePath)) {
-				foreach (string line in File.ReadAllLines(FilePath)) {
+			string file = FilePath;
+			if (File.Exists(file)) {
+				foreach (string line in File.ReadAllLines(file)) {
 					int split = line.LastIndexOf('=');
 					prefs [line.Substring(0, split)] = int.Parse(line.Substring(split + 1));
 				}
@@ -113,11 +114,12 @@ namespace UnityEngine
 		/// </summary>
 		public static T Load<T> (string path) where T : Object, new()
 		{
-			string file = Path.Combine(System.AppContext.BaseDirectory, "Resources", path);
-			if (!Directory.Exists(Path.GetDirectoryName(file)) || Directory.GetFiles(Path.GetDirectoryName(file), Path.GetFileName(file) + ".*").Length == 0) {
+			string folder = Path.Combine(System.AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
+			string name = Path.GetFileName(path);
+			if (!Directory.Exists(folder) || Directory.GetFiles(folder, name + ".*").Length == 0) {
 				return null;
 			}
-			return new T { name = Path.GetFileName(file) };
+			return new T { name = name };
 		}
 	}
 
