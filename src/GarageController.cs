@@ -186,6 +186,8 @@ public class GarageController : MonoBehaviour
 		} else {
 			level = 2;
 		}
+		selectedLevel = level;
+		targetLevelContainerPos = new Vector3(getCurrentLevelXPos(level), targetLevelContainerPos.y, targetLevelContainerPos.z);
 		levelContainer.transform.localPosition = new Vector3(getCurrentLevelXPos(level), levelContainer.transform.localPosition.y, levelContainer.transform.localPosition.z);
 	}
 

@@ -54,6 +54,9 @@ public class GarageTests : Player
 		Assert.False(garage.busSelectPanel.gameObject.activeSelf || garage.garageObj.activeSelf);
 		Assert.Equal(14, GarageController.selectedStage);
 		Assert.Equal(-650, garage.levelContainer.transform.localPosition.x);
+		Frames(120);
+		Assert.Equal(-650, garage.levelContainer.transform.localPosition.x, 0);
+		Assert.Equal("Page 2", garage.levelTitle.text);
 
 		garage.LevelPanel(false);
 		Assert.False(garage.stagePanel.gameObject.activeSelf);
