@@ -24,13 +24,13 @@ public class ChangeableParkArea : MonoBehaviour
 	[Header ("Time (second)")]
 	public int time;
 	float tempTime;
-	bool isInFisrtPos;
+	bool isInFirstPos;
 	public GameObject timer;
 
 	// Use this for initialization
 	void Start ()
 	{
-		isInFisrtPos = true;
+		isInFirstPos = true;
 		tempTime = time;
 	}
 
@@ -42,11 +42,11 @@ public class ChangeableParkArea : MonoBehaviour
 		// comes after about 4 s; with time 0, it fires every frame.
 		if ((int)tempTime == 0) {
 			// The first swap goes to the first position. After that the spot alternates.
-			if (isInFisrtPos) {
-				isInFisrtPos = false;
+			if (isInFirstPos) {
+				isInFirstPos = false;
 				transform.localPosition = new Vector3(firstX, firstY, firstZ);
 			} else {
-				isInFisrtPos = true;
+				isInFirstPos = true;
 				transform.localPosition = new Vector3(secondX, secondY, secondZ);
 			}
 			tempTime = time;

@@ -20,7 +20,7 @@ public class SplashController : MonoBehaviour
 	/// <summary>
 	/// PlayerPrefs keys. Renaming one makes existing players fall back to that setting's default.
 	/// </summary>
-	static string musicPrefKet = "BusDriver3D_music";
+	static string musicPrefKey = "BusDriver3D_music";
 	static string soundPrefKey = "BusDriver3D_sound";
 	static string vibrationPrefKey = "BusDriver3D_vibration";
 	static string langPrefKey = "BusDriver3D_language";
@@ -85,7 +85,7 @@ public class SplashController : MonoBehaviour
 	{
 		// Music, sound and vibration default to on when no preference is stored. The language
 		// defaults to 0.
-		if (PlayerPrefs.GetInt(musicPrefKet, 1) == 1) {
+		if (PlayerPrefs.GetInt(musicPrefKey, 1) == 1) {
 			isMusicOpen = true;
 		} else {
 			isMusicOpen = false;
@@ -121,10 +121,10 @@ public class SplashController : MonoBehaviour
 	{
 		if (open) {
 			isMusicOpen = true;
-			PlayerPrefs.SetInt(musicPrefKet, 1);
+			PlayerPrefs.SetInt(musicPrefKey, 1);
 		} else {
 			isMusicOpen = false;
-			PlayerPrefs.SetInt(musicPrefKet, 0);
+			PlayerPrefs.SetInt(musicPrefKey, 0);
 		}
 	}
 
