@@ -47,7 +47,7 @@ public class SplashController : MonoBehaviour
 		stageList = new StageArray();
 		if (!File.Exists(Application.persistentDataPath + "/crypt.dat")) {
 			file = File.Open(Application.persistentDataPath + "/crypt.dat", FileMode.OpenOrCreate);
-			for (int i = 0; i < 30; i++) {
+			for (int i = 0; i < stageList.stages.Length; i++) {
 				Stage stage = new Stage();
 				stage.isUnlocked = isUnlockForTest;
 
